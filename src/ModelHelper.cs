@@ -1,0 +1,3 @@
+public static class ModelHelper {
+    public static Model model;
+}
