@@ -18,12 +18,13 @@ public class PopUpTool : MonoBehaviour {
     private IList listAds;
     private bool isRequestConfirmed = false;
     private DateTime startTime;
+    public string popupsUrl = "http://203.0.113.10/api/v1/go-fish/popups/removeads";
 
     IEnumerator Start()
     {
         NotificationCenter.DefaultCenter().AddObserver(this, "RemoveAds");
 
-        WWW www = new WWW("http://203.0.113.10/api/v1/go-fish/popups/removeads");
+        WWW www = new WWW(popupsUrl);
 
         yield return www;
         if (www.isDone)
