@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,6 +12,8 @@ public class SceneTests
     static readonly string Offers = "file://" + Path.GetFullPath(AppContext.BaseDirectory + "../../../../stubs/server/api/v1/go-fish/popups/removeads");
     static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
     static string Text(string name) => Get<Text>(name).text;
+    static float Now => (float)DateTime.Now.Subtract(DateTime.MinValue).TotalSeconds;
+    static bool ButtonShown => Get<Image>("RemoveAds").enabled;
 
     class Listener : MonoBehaviour
     {
@@ -98,5 +101,62 @@ public class SceneTests
         Example.Load(Offers, 4);
         Example.Send("ScreenRotator OnLevelWasLoaded " + level);
         Assert.Equal(orientation, Screen.orientation);
+    }
+
+    static StringWriter LoadOffers(string url = null, int used = 0, float showAdsTime = 0)
+    {
+        PlayerPrefs.SetInt("UsedRemoveAds", used);
+        PlayerPrefs.SetFloat("ShowAdsTime_Seconds", showAdsTime);
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        Example.Load(url ?? Offers, 4);
+        return output;
+    }
+
+    [Fact]
+    public void TheOfferShowsItsDialogAndTheAlertOpensItsLink()
+    {
+        StringWriter output = LoadOffers();
+        Console.SetIn(new StringReader("Later\n"));
+        Example.Send("PopUpTool RemoveAds");
+        Assert.Contains("No ads for a day: Visit our page for a minute. [Visit] [Later]", output.ToString());
+        Assert.DoesNotContain("OpenURL", output.ToString());
+        Example.Send("PopUpTool AlertViewClicked 1");
+        Assert.Contains("OpenURL https://example.com/offer/1", output.ToString());
+    }
+
+    [Fact]
+    public void ComingBackAfterAMinuteTurnsAdsOffAndMovesOn()
+    {
+        StringWriter output = LoadOffers();
+        Console.SetIn(new StringReader("Visit\nVisit\nLater\n"));
+        Example.Send("PopUpTool RemoveAds");
+        Assert.Contains("OpenURL https://example.com/offer/1", output.ToString());
+        Example.Send("PopUpTool OnApplicationPause False");
+        Assert.Equal((0, 0f, true), (PlayerPrefs.GetInt("UsedRemoveAds"), PlayerPrefs.GetFloat("ShowAdsTime_Seconds"), ButtonShown));
+        Example.Send("PopUpTool RemoveAds");
+        typeof(PopUpTool).GetField("startTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Get<PopUpTool>("PopUpTool"), DateTime.Now.AddMinutes(-2));
+        Example.Send("PopUpTool OnApplicationPause False");
+        Assert.Equal((1, false), (PlayerPrefs.GetInt("UsedRemoveAds"), ButtonShown));
+        Assert.InRange(PlayerPrefs.GetFloat("ShowAdsTime_Seconds") - Now, 24 * 3600 - 8192, 24 * 3600 + 8192);
+        Assert.Contains("Banner hidden", output.ToString());
+        Example.Send("PopUpTool RemoveAds");
+        Assert.Contains("No ads for two days", output.ToString());
+    }
+
+    [Theory]
+    [InlineData(null, 2)]
+    [InlineData("http://127.0.0.1:1/", 0)]
+    public void WithNoOfferLeftOrNoAnswerTheButtonHides(string url, int used)
+    {
+        LoadOffers(url, used);
+        Assert.False(ButtonShown);
+    }
+
+    [Fact]
+    public void TheButtonHidesWhileAdsAreOff()
+    {
+        LoadOffers(showAdsTime: Now + 10 * 3600);
+        Assert.False(ButtonShown);
     }
 }
