@@ -9,6 +9,7 @@ public class Options : MonoBehaviour
     private void Awake()
     {
         inputFieldName.GetComponentInChildren<Text>().text = PlayerName.GetPlayerName();
+        inputFieldName.text = PlayerName.GetPlayerName();
     }
 
     public void SaveUserName()

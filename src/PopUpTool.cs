@@ -29,7 +29,7 @@ public class PopUpTool : MonoBehaviour {
         yield return www;
         if (www.isDone)
         {
-            listAds = string.IsNullOrEmpty(www.text) ? null : (Json.Deserialize(www.text) as IDictionary)["popups"] as IList;
+            listAds = string.IsNullOrEmpty(www.text) ? null : (Json.Deserialize(www.text) as IDictionary)?["popups"] as IList;
             if (listAds == null || listAds.Count <= PlayerPrefs.GetInt("UsedRemoveAds"))
             {
                 while (SceneManager.GetActiveScene().name != "1")

@@ -1,5 +1,6 @@
 // Stand-in for MiniJSON: Json.Deserialize hands the parsing on to System.Text.Json and gives objects as
-// Dictionary<string, object>, arrays as List<object>, strings, numbers (whole ones as long), bools and null.
+// Dictionary<string, object>, arrays as List<object>, strings, numbers (whole ones as long), bools and null;
+// text that is not JSON gives null.
 using System.Linq;
 using System.Text.Json;
 
@@ -7,7 +8,11 @@ namespace MiniJSON
 {
     public static class Json
     {
-        public static object Deserialize(string json) => Convert(JsonDocument.Parse(json).RootElement);
+        public static object Deserialize(string json)
+        {
+            try { return Convert(JsonDocument.Parse(json).RootElement); }
+            catch (JsonException) { return null; }
+        }
 
         static object Convert(JsonElement e)
         {

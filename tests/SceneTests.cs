@@ -27,6 +27,8 @@ public class SceneTests
         PlayerName.SetPlayerName("Ann");
         Example.Load(Offers, 4);
         Assert.Equal(("Ann", "Ann"), (Text("Placeholder"), Text("PlayerName")));
+        Example.Send("Options SaveUserName");
+        Assert.Equal("Ann", PlayerName.GetPlayerName());
         foreach ((string typed, string saved) in new[] { ("Bob", "Bob"), ("", "User"), ("  ", "User") })
         {
             Example.Send("NameField set_text " + typed);
