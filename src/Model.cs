@@ -7,11 +7,11 @@ public class Model {
 
     public Model(int playersCount = 4) {
         int i = 0;
-        foreach (Card.Suit suite in System.Enum.GetValues(typeof(Card.Suit))) {
+        foreach (Card.Suit suit in System.Enum.GetValues(typeof(Card.Suit))) {
             for (int value = 2; value < 15; value++) {
                 Card card = new Card();
                 card.value = value;
-                card.suit = suite;
+                card.suit = suit;
                 card.index = i++;
                 cards.Add(card);
             }
@@ -19,7 +19,7 @@ public class Model {
         InitPlayersCards(playersCount);
     }
     public void InitPlayersCards(int playersCount) {
-        List<Card> internlCards = new List<Card>(cards);
+        List<Card> internalCards = new List<Card>(cards);
         int cardsCount = 9 - playersCount;
         for (int i = 0; i < playersCount; i++) {
             int offset = 1;
@@ -29,12 +29,12 @@ public class Model {
                 offset = i == 0 ? 2 : 3;
             }
             for (int c = 0; c < cardsCount; c++) {
-                int randIndex = Random.Range(0, internlCards.Count);
-                Card buffCard = internlCards[randIndex];
-                int cardIndex = cards.IndexOf(buffCard);
-                buffCard.playerIndex = i + offset;
-                cards[cardIndex] = buffCard;
-                internlCards.RemoveAt(randIndex);
+                int randIndex = Random.Range(0, internalCards.Count);
+                Card card = internalCards[randIndex];
+                int cardIndex = cards.IndexOf(card);
+                card.playerIndex = i + offset;
+                cards[cardIndex] = card;
+                internalCards.RemoveAt(randIndex);
             }
         }
     }
@@ -78,7 +78,7 @@ public class Model {
                 count++;
             }
         }
-        return (int)count / 4;
+        return count / 4;
     }
     public List<int> GetWinnerIndexes() {
         int maxCount = 0;
@@ -102,9 +102,9 @@ public class Model {
         return winIndexes;
     }
     public List<int> GetPlayerCardsValues(int playerindex) {
-        List<Card> values = GetPlayerCards(playerindex);
+        List<Card> playerCards = GetPlayerCards(playerindex);
         List<int> intValues = new List<int>();
-        foreach (Card c in values) {
+        foreach (Card c in playerCards) {
             if (!intValues.Contains(c.value)) {
                 intValues.Add(c.value);
             }
@@ -120,15 +120,15 @@ public class Model {
             }
             checkedValues.Add(cards[i].value);
             int count = 0;
-            List<Card> buff = new List<Card>();
+            List<Card> sameValueCards = new List<Card>();
             foreach (Card card in cards) {
                 if (card.value == cards[i].value) {
                     count++;
-                    buff.Add(card);
+                    sameValueCards.Add(card);
                 }
             }
             if (count == 4) {
-                foreach (Card card in buff) {
+                foreach (Card card in sameValueCards) {
                     SetWinState(card.index);
                 }
             }
