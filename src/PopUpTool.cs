@@ -46,8 +46,8 @@ public class PopUpTool : MonoBehaviour {
         {
             isRequestConfirmed = true;
             startTime = System.DateTime.Now;
-            IDictionary buf = listAds[PlayerPrefs.GetInt("UsedRemoveAds")] as IDictionary;
-            Application.OpenURL(buf["button_link"].ToString());
+            IDictionary popup = listAds[PlayerPrefs.GetInt("UsedRemoveAds")] as IDictionary;
+            Application.OpenURL(popup["button_link"].ToString());
         }
 
         Debug.Log(msg);
@@ -59,15 +59,15 @@ public class PopUpTool : MonoBehaviour {
         Debug.Log("RemoveAds");
         if (listAds != null && listAds.Count > index)
         {
-            IDictionary bufDict = listAds[index] as IDictionary;
-            DialogManager.Instance.SetLabel(bufDict["link_button_text"].ToString(), bufDict["close_button_text"].ToString(), string.Empty);
-            DialogManager.Instance.ShowSelectDialog(bufDict["title"].ToString(), bufDict["description"].ToString(), (bool result) =>
+            IDictionary popup = listAds[index] as IDictionary;
+            DialogManager.Instance.SetLabel(popup["link_button_text"].ToString(), popup["close_button_text"].ToString(), string.Empty);
+            DialogManager.Instance.ShowSelectDialog(popup["title"].ToString(), popup["description"].ToString(), (bool result) =>
             {
                 if (result)
                 {
                     isRequestConfirmed = true;
                     startTime = System.DateTime.Now;
-                    Application.OpenURL(bufDict["button_link"].ToString());
+                    Application.OpenURL(popup["button_link"].ToString());
                 }
             });
         }
